@@ -19,7 +19,7 @@ namespace Norrivex
     {
         /**************** DataBase ******************************/
         public static string conn = string.Empty;
-        public static string ONLINEConnString = "Data Source=203.0.113.10;Initial Catalog=NORRIVEX;User ID=<db-user>;Password=<db-password>";
+        public static string ONLINEConnString = Properties.Settings.Default.NORRIVEXConnectionString;
 
         private string myConnectionString;
         /*********************************************************/

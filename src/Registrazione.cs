@@ -15,7 +15,7 @@ namespace Norrivex
     /// </summary>
     public class Registrazione : Form
     {
-        private const string ConnectionString = "Data Source=203.0.113.10;Initial Catalog=NORRIVEX;User ID=<db-user>;Password=<db-password>";
+        private readonly string ConnectionString = DataLayer.ONLINEConnString;
 
         private Form1 form1;
         private IContainer components;
