@@ -12,12 +12,13 @@ RUNCONFIG = build/home/.local/share/Norrivex/Norrivex.exe_Url_$(shell printf 'fi
 
 build:
 	dotnet build tests/Norrivex.Tests.csproj
+	dotnet build stubs/SqlServer/SqlServer.csproj
 	gcc -shared -fPIC -O2 -o build/libwininet.so stubs/wininet.c
 	cp build/libwininet.so tests/bin/
 
 test: build
-	rm -rf build/test-home && mkdir -p build/test-home
-	HOME=$(CURDIR)/build/test-home XDG_CONFIG_HOME=$(CURDIR)/build/test-home/.config XDG_DATA_HOME=$(CURDIR)/build/test-home/.local/share \
+	rm -rf build/test-home build/test-db && mkdir -p build/test-home
+	NORRIVEX_DB=build/test-db HOME=$(CURDIR)/build/test-home XDG_CONFIG_HOME=$(CURDIR)/build/test-home/.config XDG_DATA_HOME=$(CURDIR)/build/test-home/.local/share \
 		stubs/serve.sh $(SHOW) mono $(XUNIT) tests/bin/Norrivex.Tests.dll -noappdomain
 
 run: build
