@@ -59,7 +59,7 @@ namespace Norrivex
 
         private void close_Click(object sender, EventArgs e)
         {
-            Dispose();
+            Close();
         }
     }
 }

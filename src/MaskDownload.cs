@@ -274,7 +274,7 @@ namespace Norrivex
 
         private void btnClose_Click(object sender, EventArgs e)
         {
-            this.Dispose();
+            this.Close();
 
         }
         private bool InitializeOperationDB()

@@ -222,7 +222,7 @@ namespace Norrivex
             }
 
             MessageBox.Show(Resources.reg_complete, "", MessageBoxButtons.OK, MessageBoxIcon.Information);
-            Dispose();
+            Close();
 
             Settings.Default.Registered = true;
             Settings.Default.Save();

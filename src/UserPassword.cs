@@ -101,7 +101,7 @@ namespace Norrivex
 
             // Closing without a match leaves returnValue unchanged.
             returnValue.value = true;
-            Dispose();
+            Close();
              
         }
 
