@@ -20,7 +20,7 @@ namespace Norrivex
         private ImageList imageList;
         DataTable data;
 
-        private string url_download = "http://203.0.113.10/norrivex/4.0/Moduli/";
+        private string url_download = Settings.Default.UrlDownload;
 
         private string folderWeb;
         private string path;

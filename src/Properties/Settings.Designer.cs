@@ -242,5 +242,20 @@ namespace Norrivex.Properties
                 this["UserSurname"] = value;
             }
         }
+        
+        [global::System.Configuration.UserScopedSetting()]
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("http://203.0.113.10/norrivex/4.0/Moduli/")]
+        public string UrlDownload
+        {
+            get
+            {
+                return ((string)(this["UrlDownload"]));
+            }
+            set
+            {
+                this["UrlDownload"] = value;
+            }
+        }
     }
 }
