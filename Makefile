@@ -19,7 +19,7 @@ build:
 test: build
 	rm -rf build/test-home build/test-db && mkdir -p build/test-home
 	NORRIVEX_DB=build/test-db HOME=$(CURDIR)/build/test-home XDG_CONFIG_HOME=$(CURDIR)/build/test-home/.config XDG_DATA_HOME=$(CURDIR)/build/test-home/.local/share \
-		stubs/serve.sh $(SHOW) mono $(XUNIT) tests/bin/Norrivex.Tests.dll -noappdomain
+		stubs/serve.sh timeout 900 $(SHOW) mono $(XUNIT) tests/bin/Norrivex.Tests.dll -noappdomain
 
 run: build
 	mkdir -p "$(dir $(RUNCONFIG))" && [ -f "$(RUNCONFIG)" ] || cp stubs/user.config "$(RUNCONFIG)"

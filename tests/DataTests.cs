@@ -83,8 +83,8 @@ namespace Norrivex.Tests
         public void FailingStatementGivesAnEmptyTable()
         {
             DataLayer dl = new DataLayer();
-            Assert.Equal(0, dl.GetTableFromCmd("select * from NoSuchTable").Columns.Count);
-            Assert.Equal(0, dl.ExStoreProcedure("NoSuchProcedure", "@param1", "it").Columns.Count);
+            Assert.Empty(dl.GetTableFromCmd("select * from NoSuchTable").Columns);
+            Assert.Empty(dl.ExStoreProcedure("NoSuchProcedure", "@param1", "it").Columns);
         }
 
         [Fact]

@@ -36,6 +36,7 @@ namespace Norrivex.Tests
                 Settings.Default[name] = TypeDescriptor.GetConverter(type).ConvertFromInvariantString(setting.Element("value").Value);
             }
             Settings.Default.Save();
+            System.Threading.Thread.CurrentThread.CurrentUICulture = new System.Globalization.CultureInfo(Settings.Default.lang);
             DataLayer.ONLINEConnString = Settings.Default.NORRIVEXConnectionString;
             DataLayer.conn = string.Empty;
             Modules.class_dll = null;
@@ -51,6 +52,15 @@ namespace Norrivex.Tests
             Settings.Default.UserType = type;
             Settings.Default.Registered = true;
             Settings.Default.Save();
+        }
+
+        /// <summary>The main window, shown, of a start with an enabled user saved (Giulia Bianchi, ID 1).</summary>
+        public static Form1 MainWindow()
+        {
+            SavedUser(1, "Giulia", "Bianchi", UserType.Generico);
+            Form1 form1 = new Form1();
+            form1.Show();
+            return form1;
         }
 
         public static T Field<T>(object owner, string name)

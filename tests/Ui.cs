@@ -27,18 +27,20 @@ namespace Norrivex.Tests
                     return;
                 handled.Add(form);
                 seen.Add(Describe(form));
-                try
+                Action<Form> answer = next < answers.Length ? answers[next++] : Dismiss;
+                // Posted, so that a window the answer opens is answered in its turn.
+                form.BeginInvoke((Action)(() =>
                 {
-                    if (next < answers.Length)
-                        answers[next++](form);
-                    else
+                    try
+                    {
+                        answer(form);
+                    }
+                    catch (Exception ex)
+                    {
+                        failure = failure ?? ex;
                         Dismiss(form);
-                }
-                catch (Exception ex)
-                {
-                    failure = failure ?? ex;
-                    Dismiss(form);
-                }
+                    }
+                }));
             };
             timer.Start();
             try
@@ -92,6 +94,11 @@ namespace Norrivex.Tests
             TextBox box = Find<TextBox>(owner, name);
             box.Focus();
             box.Text = text;
+        }
+
+        public static void Choose(Control owner, string name, object item)
+        {
+            Find<ComboBox>(owner, name).SelectedItem = item;
         }
 
         public static void Click(Control owner, string name)
