@@ -2,7 +2,11 @@
 # Runs and tests keep their settings in a home folder of their own (build/home, build/test-home).
 
 PACKAGES := $(or $(NUGET_PACKAGES),$(HOME)/.nuget/packages)
-XUNIT := $(PACKAGES)/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe
+# The test runner, copied beside the tests: the program's own folder (Application.StartupPath,
+# where modules are unpacked) is then tests/bin.
+XUNIT := $(PACKAGES)/xunit.runner.console/2.9.3/tools/net472
+# The plug-in module stand-ins, each with the folder of the web folder it is downloaded from.
+MODULES := Sewer:Fognature RadiantPanels:PannelliRadianti SolarPanels:PannelliSolari WasteWaterSystems:Idrosanitario SoilDrainage:DrenaggioSuolo
 # A display for the windows: the caller's, else a virtual one.
 SHOW := $(if $(DISPLAY),,xvfb-run -a -s "-screen 0 1280x900x24")
 # Where Mono keeps the program's user.config for a run from build/ (its settings, see stubs/user.config).
@@ -13,13 +17,14 @@ RUNCONFIG = build/home/.local/share/Norrivex/Norrivex.exe_Url_$(shell printf 'fi
 build:
 	dotnet build tests/Norrivex.Tests.csproj
 	dotnet build stubs/SqlServer/SqlServer.csproj
+	for m in $(MODULES); do dotnet build stubs/Modules/Modules.csproj -p:Module=$${m%:*} -p:WebFolder=$${m#*:} || exit 1; done
 	gcc -shared -fPIC -O2 -o build/libwininet.so stubs/wininet.c
-	cp build/libwininet.so tests/bin/
+	cp build/libwininet.so $(XUNIT)/* tests/bin/
 
 test: build
 	rm -rf build/test-home build/test-db && mkdir -p build/test-home
 	NORRIVEX_DB=build/test-db HOME=$(CURDIR)/build/test-home XDG_CONFIG_HOME=$(CURDIR)/build/test-home/.config XDG_DATA_HOME=$(CURDIR)/build/test-home/.local/share \
-		stubs/serve.sh timeout 900 $(SHOW) mono $(XUNIT) tests/bin/Norrivex.Tests.dll -noappdomain
+		stubs/serve.sh timeout 900 $(SHOW) mono tests/bin/xunit.console.exe tests/bin/Norrivex.Tests.dll -noappdomain
 
 run: build
 	mkdir -p "$(dir $(RUNCONFIG))" && [ -f "$(RUNCONFIG)" ] || cp stubs/user.config "$(RUNCONFIG)"

@@ -1,0 +1,1 @@
+// Stand-in for the soil drainage module: the program only checks its version.
