@@ -313,6 +313,10 @@ namespace Norrivex
         /// </summary>
         private void Form1_FormClosing(object sender, FormClosingEventArgs e)
         {
+            // class_dll is null when the selected tab's module was never started, for example when
+            // the version check failed: there is nothing to tear down.
+            if (Modules.class_dll == null)
+                return;
             // SEWER part 2
             if (tabControl.SelectedTab == tabPage2 && Modules.Exists(Modules.tab2_name)
                 && Properties.Settings.Default.SewerSuitable)
