@@ -19,7 +19,8 @@ namespace Norrivex.Tests
     static class Env
     {
         public const string DeadServer = "Data Source=127.0.0.1,1;Initial Catalog=NORRIVEX;User ID=norrivex;Password=norrivex;Connect Timeout=2";
-        public static readonly string ProgramFolder = Path.GetDirectoryName(typeof(Form1).Assembly.Location);
+        public static readonly string Repository = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(typeof(Env).Assembly.Location), "..", ".."));
+        public static readonly string ModuleFolder = Path.Combine(Application.StartupPath, "Moduli");
 
         static Env()
         {
@@ -39,6 +40,8 @@ namespace Norrivex.Tests
             System.Threading.Thread.CurrentThread.CurrentUICulture = new System.Globalization.CultureInfo(Settings.Default.lang);
             DataLayer.ONLINEConnString = Settings.Default.NORRIVEXConnectionString;
             DataLayer.conn = string.Empty;
+            if (Directory.Exists(ModuleFolder))
+                Directory.Delete(ModuleFolder, true);
             Modules.class_dll = null;
             Modules.tab2_object = Modules.tab3_object = Modules.tab4_object = Modules.tab5_object = Modules.tab6_object = null;
         }
@@ -61,6 +64,25 @@ namespace Norrivex.Tests
             Form1 form1 = new Form1();
             form1.Show();
             return form1;
+        }
+
+        /// <summary>A module stand-in, as built, installed where the program keeps its modules.</summary>
+        public static void Install(string module)
+        {
+            Directory.CreateDirectory(ModuleFolder);
+            File.Copy(Path.Combine(Repository, "build", "stubs", "Modules", module, module + ".dll"), Path.Combine(ModuleFolder, module + ".dll"), true);
+        }
+
+        /// <summary>Changes the online database as its administrator would.</summary>
+        public static void Sql(string command, string name, object value)
+        {
+            using (var connection = new System.Data.SqlClient.SqlConnection(Settings.Default.NORRIVEXConnectionString))
+            {
+                connection.Open();
+                var sql = new System.Data.SqlClient.SqlCommand(command, connection);
+                sql.Parameters.AddWithValue(name, value);
+                sql.ExecuteNonQuery();
+            }
         }
 
         public static T Field<T>(object owner, string name)

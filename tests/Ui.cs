@@ -101,6 +101,19 @@ namespace Norrivex.Tests
             Find<ComboBox>(owner, name).SelectedItem = item;
         }
 
+        /// <summary>Lets the window work until the condition holds, as a user waits.</summary>
+        public static void WaitFor(Func<bool> condition)
+        {
+            DateTime end = DateTime.Now.AddSeconds(30);
+            while (!condition() && DateTime.Now < end)
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(20);
+            }
+            if (!condition())
+                throw new TimeoutException();
+        }
+
         public static void Click(Control owner, string name)
         {
             Find<Button>(owner, name).PerformClick();
