@@ -41,6 +41,7 @@ namespace Norrivex
             this.panelTopHome = new System.Windows.Forms.Panel();
             this.tabPage2 = new System.Windows.Forms.TabPage();
             this.panelTab2 = new System.Windows.Forms.Panel();
+            this.catalog_sewer = new System.Windows.Forms.Button();
             this.tabPage4 = new System.Windows.Forms.TabPage();
             this.panelTab4 = new System.Windows.Forms.Panel();
             this.tabPage5 = new System.Windows.Forms.TabPage();
@@ -118,6 +119,7 @@ namespace Norrivex
             resources.ApplyResources(this.tabPage2, "tabPage2");
             this.tabPage2.BackColor = System.Drawing.Color.White;
             this.tabPage2.Controls.Add(this.panelTab2);
+            this.tabPage2.Controls.Add(this.catalog_sewer);
             this.tabPage2.Name = "tabPage2";
             this.tabPage2.Tag = "Fognature";
 
@@ -125,6 +127,12 @@ namespace Norrivex
             resources.ApplyResources(this.panelTab2, "panelTab2");
             this.panelTab2.BackColor = System.Drawing.Color.White;
             this.panelTab2.Name = "panelTab2";
+
+            // catalog_sewer
+            resources.ApplyResources(this.catalog_sewer, "catalog_sewer");
+            this.catalog_sewer.Name = "catalog_sewer";
+            this.catalog_sewer.UseVisualStyleBackColor = true;
+            this.catalog_sewer.Click += new System.EventHandler(this.catalog_sewer_Click);
 
             // tabPage4
             resources.ApplyResources(this.tabPage4, "tabPage4");
@@ -419,6 +427,7 @@ namespace Norrivex
         private System.Windows.Forms.Label no_module;
         private System.Windows.Forms.ComboBox sel_language;
         private System.Windows.Forms.Panel panelTab2;
+        private System.Windows.Forms.Button catalog_sewer;
         private System.Windows.Forms.ImageList imagelist;
         private System.Windows.Forms.Panel panelBottomHome;
         private System.Windows.Forms.Panel panelTopHome;

@@ -43,6 +43,7 @@ namespace Norrivex
             resources.ApplyResources(this, "$this");
             AutoScaleMode = AutoScaleMode.Font;
             Controls.Add(webBrowser);
+            FormBorderStyle = FormBorderStyle.SizableToolWindow;
             Name = "FormHelp";
             ResumeLayout(false);
         }

@@ -71,8 +71,14 @@ namespace Norrivex
 
             MethodInfo getTreeLogics = Modules.class_dll.GetMethod("GetCatalogo");
             // This replaces the field that InitializeComponent assigned, so it must run after it.
-            // Every later use of treeProducts refers to the tree returned here.
+            // Every later use of treeProducts refers to the tree returned here, which takes the
+            // designer's tree's place in the dialog, with its click handler.
+            TreeView designed = treeProducts;
             treeProducts = (TreeView)getTreeLogics.Invoke(Modules.tab2_object, null);
+            treeProducts.Bounds = designed.Bounds;
+            treeProducts.NodeMouseClick += new TreeNodeMouseClickEventHandler(this.treeProducts_NodeMouseClick);
+            panelView.Controls.Remove(designed);
+            panelView.Controls.Add(treeProducts);
         }
 
         /// <summary>

@@ -6,3 +6,4 @@ using System.Runtime.CompilerServices;
 [assembly: AssemblyVersion("4.0.0.0")]
 [assembly: AssemblyFileVersion("4.0.0.0")]
 [assembly: InternalsVisibleTo("Norrivex.Tests")]
+[assembly: InternalsVisibleTo("Sewer")]
