@@ -218,6 +218,9 @@ namespace Norrivex.Tests
             form1 = new Form1();
             Assert.Equal("User Giulia", form1.user.Text);
             Assert.Equal("en", Resources.actual_lang);
+            string title = null;
+            Ui.Run(() => Env.Call(form1, "user_Click", null, null), f => { title = f.Text; f.Close(); });
+            Assert.Equal("User data", title);
             form1.Dispose();
         }
 
