@@ -192,6 +192,8 @@ namespace Norrivex
                     else
                         lang_prod_table = "ITA";
                     method.Invoke(Modules.tab2_object, new Object[] { panelTab2, lang_prod_table, Properties.Settings.Default.DbOnline, Properties.Settings.Default.ID_user });
+                    // The catalogue comes from the running sewer module.
+                    catalog_sewer.Visible = true;
                     Cursor = Cursors.Default;
                 }
             }
@@ -302,6 +304,7 @@ namespace Norrivex
                     method.Invoke(Modules.tab2_object, null);
                 }
                 Modules.tab2_object = null;
+                catalog_sewer.Visible = false;
             }
 
             Modules.class_dll = null;

@@ -36,7 +36,13 @@ namespace Norrivex.Tests
         [Fact]
         public void CatalogueShowsTheModuleTreeAndOpensTheSheetOfALeaf()
         {
-            Form1 form1 = SewerTab();
+            // The catalogue comes from the sewer module: not downloaded, it has no button.
+            Form1 form1 = Env.MainWindow();
+            form1.tabControl.SelectTab(Env.Field<TabPage>(form1, "tabPage2"));
+            Assert.False(Env.Field<Button>(form1, "catalog_sewer").Visible);
+            form1.Dispose();
+
+            form1 = SewerTab();
             string item = null;
             Form helpWindow = null;
             var seen = Ui.Run(() => Ui.Click(form1, "catalog_sewer"), products =>

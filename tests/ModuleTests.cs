@@ -164,6 +164,7 @@ namespace Norrivex.Tests
                 form1.tabControl.SelectTab(Tab(form1, 1));
                 Env.Sql("update InfoDLL set Versione = @version where NomeDll = 'Fognature'", "@version", "1.0.1.0");
                 form1.tabControl.SelectTab(Tab(form1, 2));
+                Assert.False(Env.Field<Button>(form1, "catalog_sewer").Visible);
                 form1.Close();
             }
             finally
