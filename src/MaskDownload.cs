@@ -136,7 +136,8 @@ namespace Norrivex
 
                     if (isProgressbarZip)
                     {
-                        UnZip(full_DestPath, path_folder, url_file, showZipFiles);
+                        // The zip counts as downloaded only when every entry is extracted.
+                        connected = UnZip(full_DestPath, path_folder, url_file, showZipFiles);
                         /*elimino il file zip*/
                         try
                         {   
@@ -393,7 +394,9 @@ namespace Norrivex
 
         private void backgroundWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
-            if (allOk)
+            // e.Error holds what the work threw (a damaged zip, a file that cannot be written):
+            // the download failed even though allOk was never cleared.
+            if (allOk && e.Error == null)
             {
                 MakePositiveResults();
                 SetOnModule();

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.IO.Compression;
 using System.Linq;
 using System.Windows.Forms;
 using Norrivex.Properties;
@@ -108,6 +109,51 @@ namespace Norrivex.Tests
             Assert.Equal(Resources.error_download, result[0]);
             Assert.False(Settings.Default.WwsSuitable);
             Assert.NotNull(Shown(form1, 6, "btnDownload"));
+            form1.Dispose();
+        }
+
+        /// <summary>Puts a module's zip in a web folder of its own, under build/web.</summary>
+        static void WebZip(string folder, byte[] zip)
+        {
+            string path = Path.Combine(Env.Repository, "build", "web", folder, "Idrosanitario", "Moduli");
+            Directory.CreateDirectory(path);
+            File.WriteAllBytes(Path.Combine(path, "WasteWaterSystems.zip"), zip);
+        }
+
+        [Fact]
+        public void DamagedZipGivesTheErrorAndDisablesTheModule()
+        {
+            WebZip("NonZip", System.Text.Encoding.ASCII.GetBytes("not a zip"));
+            // A zip whose second entry has a damaged header: the first entry extracts, the second not.
+            var stream = new MemoryStream();
+            using (var archive = new ZipArchive(stream, ZipArchiveMode.Create, true))
+            {
+                foreach (string name in new[] { "WasteWaterSystems.dll", "Leggimi.txt" })
+                    using (var writer = new StreamWriter(archive.CreateEntry(name).Open()))
+                        writer.Write(name);
+            }
+            byte[] zip = stream.ToArray();
+            int second = Enumerable.Range(4, zip.Length - 8).First(i => zip[i] == 'P' && zip[i + 1] == 'K' && zip[i + 2] == 3 && zip[i + 3] == 4);
+            zip[second] = (byte)'X';
+            WebZip("EntryDamaged", zip);
+            Form1 form1 = Env.MainWindow();
+            form1.tabControl.SelectTab(Tab(form1, 6));
+
+            foreach (string folder in new[] { "NonZip", "EntryDamaged" })
+            {
+                Settings.Default.UrlDownload = "http://127.0.0.1:18080/" + folder + "/";
+                Settings.Default.WwsSuitable = true;
+                var files = new List<string>();
+                var result = new List<string>();
+
+                Ui.Run(() => Ui.Click(form1, "btnDownload"), Download(files, result));
+
+                Assert.Equal(Resources.error_download, result[0]);
+                Assert.False(Settings.Default.WwsSuitable);
+                Assert.NotNull(Shown(form1, 6, "btnDownload"));
+                if (folder == "EntryDamaged")
+                    Assert.Equal(new[] { "Idrosanitario/Moduli/WasteWaterSystems.zip/WasteWaterSystems.dll ok", "Idrosanitario/Moduli/WasteWaterSystems.zip/Leggimi.txt error", "Idrosanitario/Moduli/WasteWaterSystems.zip error" }, files);
+            }
             form1.Dispose();
         }
 
