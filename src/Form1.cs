@@ -616,16 +616,8 @@ namespace Norrivex
             }
 
             query_dll = dt.Rows[0]["Versione"].ToString();
-            String dll_version = assembly.GetName().Version.ToString();
-            string[] split_s = query_dll.Split('.');
-            query_dll = "";
-            foreach (string s in split_s)
-                query_dll += s;
-            split_s = dll_version.Split('.');
-            dll_version = "";
-            foreach (string s in split_s)
-                dll_version += s;
-            if (Convert.ToInt32(query_dll) > Convert.ToInt32(dll_version))
+            // Compared part by part, major first, as versions are.
+            if (new Version(query_dll) > assembly.GetName().Version)
                 return false;
             return true;
         }

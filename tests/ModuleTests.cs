@@ -206,6 +206,12 @@ namespace Norrivex.Tests
                 form1.tabControl.SelectTab(Tab(form1, 2));
                 Assert.NotNull(Shown(form1, 2, "module"));
 
+                // A two-digit part is older than the module's 1.0.0.0 all the same.
+                form1.tabControl.SelectTab(Tab(form1, 1));
+                Env.Sql("update InfoDLL set Versione = @version where NomeDll = 'Fognature'", "@version", "0.11.0.0");
+                form1.tabControl.SelectTab(Tab(form1, 2));
+                Assert.NotNull(Shown(form1, 2, "module"));
+
                 // Closing the window on the update panel has no module to tear down.
                 form1.tabControl.SelectTab(Tab(form1, 1));
                 Env.Sql("update InfoDLL set Versione = @version where NomeDll = 'Fognature'", "@version", "1.0.1.0");
