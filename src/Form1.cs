@@ -411,6 +411,7 @@ namespace Norrivex
             }
             Registrazione f = new Registrazione(this);
             f.ShowDialog();
+            f.Dispose();
         }
 
         private void Form1_Load(object sender, EventArgs e)
@@ -500,7 +501,10 @@ namespace Norrivex
             {
                 //se mi voglio connettere al db online
                 if (Properties.Settings.Default.DbOnline)
+                {
+                    Cursor = Cursors.Default;
                     return;
+                }
 
                 if (!DataLayer.IsOnlineConnected())
                 {
@@ -510,6 +514,7 @@ namespace Norrivex
                     // user request to go offline.
                     is_first = true;
                     comboDB.SelectedItem = Properties.Resources.offline;
+                    Cursor = Cursors.Default;
                     return;
                 }
                 // The order matters. Switch the database, revalidate the user against it, then
@@ -522,7 +527,10 @@ namespace Norrivex
             {
                 //se sono online mi voglio connettere a db offline
                 if (!Properties.Settings.Default.DbOnline)
+                {
+                    Cursor = Cursors.Default;
                     return;
+                }
                 DataLayer.SetOfflineDB();
                 RefreshTabPage(false);
             }
@@ -559,6 +567,7 @@ namespace Norrivex
         {
             DataUser du = new DataUser();
             du.ShowDialog();
+            du.Dispose();
         }
 
         private void hide_Click(object sender, EventArgs e)

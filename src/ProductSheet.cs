@@ -137,6 +137,7 @@ namespace Norrivex
 			FormHelp formHelp = new FormHelp(uri);
 			// Modal, so the sheet stays blocked until help closes.
 			formHelp.ShowDialog();
+			formHelp.Dispose();
 		}
 		protected override void Dispose(bool disposing)
 		{
@@ -144,6 +145,11 @@ namespace Norrivex
 			if (disposing && this.components != null)
 			{
 				this.components.Dispose();
+			}
+			// Releases the photo file that Image.FromFile keeps locked.
+			if (disposing && this.pictureProduct.Image != null)
+			{
+				this.pictureProduct.Image.Dispose();
 			}
 			base.Dispose(disposing);
 		}

@@ -154,11 +154,17 @@ namespace Norrivex
         private void open_sheet_Click(object sender, EventArgs e)
         {
             // The button is enabled only after a left click on a leaf, so a selected node is
-            // expected here.
+            // expected here; the keys may since have moved the selection to a category.
             TreeNode nodo = treeProducts.SelectedNode;
             DataNodeCatalog dataCatalog = (DataNodeCatalog)nodo.Tag;
+            if (!dataCatalog.isLeaf)
+            {
+                open_sheet.Enabled = false;
+                return;
+            }
             ProductSheet f = new ProductSheet(dataCatalog.ID);
             f.ShowDialog();
+            f.Dispose();
         }
 
         private void bt_search_Click(object sender, EventArgs e)
@@ -244,6 +250,7 @@ namespace Norrivex
                 int ID_prod = product.ImageIndex;
                 ProductSheet f = new ProductSheet(ID_prod);
                 f.ShowDialog();
+                f.Dispose();
             }
             catch
             {

@@ -189,6 +189,7 @@ namespace Norrivex
             catch
             {
                 MessageBox.Show(Resources.reg_failed, "", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                sc.Close();
                 Dispose();
                 return;
             }
