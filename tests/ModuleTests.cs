@@ -93,25 +93,6 @@ namespace Norrivex.Tests
             form1.Dispose();
         }
 
-        [Fact]
-        public void MissingFileGivesTheErrorAndDisablesTheModule()
-        {
-            Settings.Default.UrlDownload = "http://127.0.0.1:18080/Mancante/";
-            Settings.Default.WwsSuitable = true;
-            Form1 form1 = Env.MainWindow();
-            form1.tabControl.SelectTab(Tab(form1, 6));
-            var files = new List<string>();
-            var result = new List<string>();
-
-            Ui.Run(() => Ui.Click(form1, "btnDownload"), Download(files, result));
-
-            Assert.Equal(new[] { "Idrosanitario/Moduli/WasteWaterSystems.zip error" }, files);
-            Assert.Equal(Resources.error_download, result[0]);
-            Assert.False(Settings.Default.WwsSuitable);
-            Assert.NotNull(Shown(form1, 6, "btnDownload"));
-            form1.Dispose();
-        }
-
         /// <summary>Puts a module's zip in a web folder of its own, under build/web.</summary>
         static void WebZip(string folder, byte[] zip)
         {
@@ -121,7 +102,7 @@ namespace Norrivex.Tests
         }
 
         [Fact]
-        public void DamagedZipGivesTheErrorAndDisablesTheModule()
+        public void FailedDownloadGivesTheErrorAndDisablesTheModule()
         {
             WebZip("NonZip", System.Text.Encoding.ASCII.GetBytes("not a zip"));
             // A zip whose second entry has a damaged header: the first entry extracts, the second not.
@@ -136,23 +117,30 @@ namespace Norrivex.Tests
             int second = Enumerable.Range(4, zip.Length - 8).First(i => zip[i] == 'P' && zip[i + 1] == 'K' && zip[i + 2] == 3 && zip[i + 3] == 4);
             zip[second] = (byte)'X';
             WebZip("EntryDamaged", zip);
+            const string zipFile = "Idrosanitario/Moduli/WasteWaterSystems.zip";
+            var cases = new Dictionary<string, string[]>
+            {
+                // A file missing from the web folder, a file that is no zip, a zip with a damaged entry.
+                { "Mancante", new[] { zipFile + " error" } },
+                { "NonZip", new string[0] },
+                { "EntryDamaged", new[] { zipFile + "/WasteWaterSystems.dll ok", zipFile + "/Leggimi.txt error", zipFile + " error" } },
+            };
             Form1 form1 = Env.MainWindow();
             form1.tabControl.SelectTab(Tab(form1, 6));
 
-            foreach (string folder in new[] { "NonZip", "EntryDamaged" })
+            foreach (var download in cases)
             {
-                Settings.Default.UrlDownload = "http://127.0.0.1:18080/" + folder + "/";
+                Settings.Default.UrlDownload = "http://127.0.0.1:18080/" + download.Key + "/";
                 Settings.Default.WwsSuitable = true;
                 var files = new List<string>();
                 var result = new List<string>();
 
                 Ui.Run(() => Ui.Click(form1, "btnDownload"), Download(files, result));
 
+                Assert.Equal(download.Value, files);
                 Assert.Equal(Resources.error_download, result[0]);
                 Assert.False(Settings.Default.WwsSuitable);
                 Assert.NotNull(Shown(form1, 6, "btnDownload"));
-                if (folder == "EntryDamaged")
-                    Assert.Equal(new[] { "Idrosanitario/Moduli/WasteWaterSystems.zip/WasteWaterSystems.dll ok", "Idrosanitario/Moduli/WasteWaterSystems.zip/Leggimi.txt error", "Idrosanitario/Moduli/WasteWaterSystems.zip error" }, files);
             }
             form1.Dispose();
         }
