@@ -44,7 +44,6 @@ namespace Norrivex.Tests
 
             form1 = SewerTab();
             string item = null;
-            Form helpWindow = null;
             var seen = Ui.Run(() => Ui.Click(form1, "catalog_sewer"), products =>
             {
                 TreeView tree = Env.Field<TreeView>(products, "treeProducts");
@@ -65,10 +64,7 @@ namespace Norrivex.Tests
                 item = Ui.Find<TextBox>(sheet, "text_product").Text + " " + Ui.Find<TextBox>(sheet, "textCode").Text + " " + Ui.Find<TextBox>(sheet, "textS").Text;
                 Ui.Click(sheet, "help_button");
                 sheet.Close();
-            }, help => (helpWindow = help).Close());
-            // Under Mono, disposing any WebBrowser, the finalizer's way included, shuts the one
-            // engine of all of them down: done here, not while a later test builds its Form1.
-            helpWindow.Dispose();
+            }, help => help.Close());
 
             Assert.Equal(new[] { "Products", "ProductSheet", "FormHelp" }, seen);
             Assert.Equal("Tubo PVC SN4 TP110SN4 3,2", item);
