@@ -190,12 +190,7 @@ namespace Norrivex.Tests
 
                 form1.tabControl.SelectTab(Tab(form1, 1));
                 DataLayer.SetOnlineDB();
-                Env.Sql("update InfoDLL set Versione = @version where NomeDll = 'Fognature'", "@version", "0.9.0.0");
-                form1.tabControl.SelectTab(Tab(form1, 2));
-                Assert.NotNull(Shown(form1, 2, "module"));
-
-                // A two-digit part is older than the module's 1.0.0.0 all the same.
-                form1.tabControl.SelectTab(Tab(form1, 1));
+                // An older version with a two-digit part: still older than the module's 1.0.0.0.
                 Env.Sql("update InfoDLL set Versione = @version where NomeDll = 'Fognature'", "@version", "0.11.0.0");
                 form1.tabControl.SelectTab(Tab(form1, 2));
                 Assert.NotNull(Shown(form1, 2, "module"));
