@@ -80,8 +80,7 @@ namespace Norrivex
             try
             {
                 DataTable dt = new DataTable();
-                String stringDBOnline = DataLayer.ONLINEConnString;
-                using (SqlDataAdapter sqlDBA = new SqlDataAdapter("select CODE from Business", stringDBOnline))
+                using (SqlDataAdapter sqlDBA = new SqlDataAdapter("select CODE from Business", ONLINEConnString))
                 {
                     sqlDBA.FillSchema(dt, SchemaType.Source);
                     sqlDBA.Fill(dt);
@@ -107,8 +106,7 @@ namespace Norrivex
             try
             {
                 DataTable dt = new DataTable();
-                String stringDBOnline = DataLayer.ONLINEConnString;
-                using (SqlDataAdapter sqlDBA = new SqlDataAdapter("select ID from Utente where ID = " + ID, stringDBOnline))
+                using (SqlDataAdapter sqlDBA = new SqlDataAdapter("select ID from Utente where ID = " + ID, ONLINEConnString))
                 {
                     sqlDBA.FillSchema(dt, SchemaType.Source);
                     sqlDBA.Fill(dt);
@@ -135,8 +133,7 @@ namespace Norrivex
             try
             {
                 DataTable dt = new DataTable();
-                String stringDBOnline = DataLayer.ONLINEConnString;
-                using (SqlDataAdapter sqlDBA = new SqlDataAdapter("select Disabilitato from Utente where ID = " + ID, stringDBOnline))
+                using (SqlDataAdapter sqlDBA = new SqlDataAdapter("select Disabilitato from Utente where ID = " + ID, ONLINEConnString))
                 {
                     sqlDBA.FillSchema(dt, SchemaType.Source);
                     sqlDBA.Fill(dt);
