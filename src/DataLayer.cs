@@ -270,7 +270,7 @@ namespace Norrivex
             conn.Close();
             return dataTableRet;
         }
-        public DataTable ExStoreProcedure2(string proced_name, string name_param1, string value_param1, string name_param2, string value_param2)
+        public DataTable ExStoreProcedure(string proced_name, string name_param1, string value_param1, string name_param2, string value_param2)
         {
             DataTable dataTableRet = new DataTable();
             SqlConnection conn = new SqlConnection(myConnectionString);
@@ -291,7 +291,7 @@ namespace Norrivex
             return dataTableRet;
         }
         //uguale sopra ma value_param2 non e' una stringa
-        public DataTable ExStoreProcedure3(string proced_name, string name_param1, string value_param1, string name_param2, int value_param2)
+        public DataTable ExStoreProcedure(string proced_name, string name_param1, string value_param1, string name_param2, int value_param2)
         {
             DataTable dataTableRet = new DataTable();
             SqlConnection conn = new SqlConnection(myConnectionString);

@@ -82,7 +82,7 @@ namespace Norrivex
 			// Must run first: the text boxes are created here and are null until then.
 			this.InitializeComponent();
 			DataLayer dataLayer = new DataLayer();
-			DataTable dataTable = dataLayer.ExStoreProcedure3("GetProduct", "@language", Resources.actual_lang, "@id", ID);
+			DataTable dataTable = dataLayer.ExStoreProcedure("GetProduct", "@language", Resources.actual_lang, "@id", ID);
 			// Only the first row is shown; an ID with no rows throws here before anything is
 			// displayed.
 			DataRow dataRow = dataTable.Rows[0];

@@ -92,7 +92,7 @@ namespace Norrivex
             // call.
             DataNodeCatalog pathNode = (DataNodeCatalog)pather.Tag;
             DataLayer data = new DataLayer();
-            DataTable tabled = data.ExStoreProcedure2("GetNodeCatalog", "@language", Resources.actual_lang, "@path", pathNode.path);
+            DataTable tabled = data.ExStoreProcedure("GetNodeCatalog", "@language", Resources.actual_lang, "@path", pathNode.path);
             foreach (DataRow fila in tabled.Rows)
             {
                 TreeNode ChildrenNode = new TreeNode();

@@ -50,11 +50,11 @@ namespace Norrivex.Tests
             Assert.Contains("Plumber", business);
             Assert.Equal(6, business.Count);
 
-            DataTable nodes = dl.ExStoreProcedure2("GetNodeCatalog", "@language", "it", "@path", "0,TUBI,PVC");
+            DataTable nodes = dl.ExStoreProcedure("GetNodeCatalog", "@language", "it", "@path", "0,TUBI,PVC");
             Assert.Equal(new[] { "Tubo SN4 DN110", "Tubo SN8 DN160" }, nodes.Rows.Cast<DataRow>().Select(r => (string)r["text_node"]));
             Assert.Equal(1, nodes.Rows[0]["ID_prod"]);
 
-            DataRow product = dl.ExStoreProcedure3("GetProduct", "@language", "en", "@id", 6).Rows[0];
+            DataRow product = dl.ExStoreProcedure("GetProduct", "@language", "en", "@id", 6).Rows[0];
             Assert.Equal("45° branch", product["Item"]);
             Assert.Equal(DBNull.Value, product["Tassello"]);
         }

@@ -43,7 +43,7 @@ namespace Norrivex
 
         private void AddChildren(TreeNodeCollection nodes, DataNodeCatalog parent)
         {
-            DataTable children = new DataLayer().ExStoreProcedure2("GetNodeCatalog", "@language", language, "@path", parent.path);
+            DataTable children = new DataLayer().ExStoreProcedure("GetNodeCatalog", "@language", language, "@path", parent.path);
             foreach (DataRow row in children.Rows)
             {
                 TreeNode node = new TreeNode(row["text_node"].ToString());
