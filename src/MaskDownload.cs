@@ -23,7 +23,6 @@ namespace Norrivex
         private string url_download = Settings.Default.UrlDownload;
 
         private string folderWeb;
-        private string path;
         private string okIcon = "ok";
         private string errorIcon = "error";
         private bool allOk;
@@ -40,8 +39,8 @@ namespace Norrivex
             full_size = this.Size;
             this.Size = new Size(this.Size.Width, this.Size.Height - 60);
             imageList = new ImageList();
-            imageList.Images.Add("error", Properties.Resources.error16);
-            imageList.Images.Add("ok", Properties.Resources.ok16);
+            imageList.Images.Add(errorIcon, Properties.Resources.error16);
+            imageList.Images.Add(okIcon, Properties.Resources.ok16);
             list.SmallImageList = imageList;
             isProgressbarZip = false;
 
@@ -94,7 +93,7 @@ namespace Norrivex
 
         public bool Start_download(string url_file, string destPath, bool showZipFiles)
         {
-            bool connected = true;
+            bool completed = true;
             string path = System.IO.Path.Combine(url_download, url_file);
 
             using (var webClient = new WebClient())
@@ -137,7 +136,7 @@ namespace Norrivex
                     if (isProgressbarZip)
                     {
                         // The zip counts as downloaded only when every entry is extracted.
-                        connected = UnZip(full_DestPath, path_folder, url_file, showZipFiles);
+                        completed = UnZip(full_DestPath, path_folder, url_file, showZipFiles);
                         /*elimino il file zip*/
                         try
                         {   
@@ -148,16 +147,16 @@ namespace Norrivex
                     
 
                 }
-                catch (WebException) { connected = false; }
+                catch (WebException) { completed = false; }
             }
 
             try
             {
-                this.list.Invoke(new UpdateListDelegate(UpdateList), url_file, connected);
+                this.list.Invoke(new UpdateListDelegate(UpdateList), url_file, completed);
             }
             catch { }
 
-            return connected;
+            return completed;
         }
 
         /*itera sulle: directory, sottodirectory e file all'interno dello zip, 
@@ -283,8 +282,7 @@ namespace Norrivex
             DataLayer DB = new DataLayer();
             string safeModuleName = (moduleName ?? string.Empty).Replace("'", "''");
 
-            string commandText = "select " + "NomeCartellaWeb" + " from " + "InfoDLL" +
-                    " where " + "NomeDll" + " = " + "'" + safeModuleName + "'";
+            string commandText = "select NomeCartellaWeb from InfoDLL where NomeDll = '" + safeModuleName + "'";
 
             data = DB.GetTableFromCmd(commandText);            
 
@@ -294,9 +292,9 @@ namespace Norrivex
 
             }
 
-            folderWeb = data.Rows[0][("NomeCartellaWeb")].ToString();
+            folderWeb = data.Rows[0]["NomeCartellaWeb"].ToString();
 
-            commandText = "select * from " + "FilesDownload" + " where " + "NomeDll" + " = " + "'" + safeModuleName + "'";
+            commandText = "select * from FilesDownload where NomeDll = '" + safeModuleName + "'";
 
             data = DB.GetTableFromCmd(commandText);
 
