@@ -410,7 +410,6 @@ namespace Norrivex
             {
                 MessageBox.Show(Properties.Resources.no_db, "",
                         MessageBoxButtons.OK, MessageBoxIcon.Error);
-                con = new SqlConnection();
                 return null;
             }
             return con;

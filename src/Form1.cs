@@ -320,7 +320,7 @@ namespace Norrivex
             // the version check failed: there is nothing to tear down.
             if (Modules.class_dll == null)
                 return;
-            // SEWER part 2
+            // SEWER
             if (tabControl.SelectedTab == tabPage2 && Modules.Exists(Modules.tab2_name)
                 && Properties.Settings.Default.SewerSuitable)
             {
@@ -427,7 +427,7 @@ namespace Norrivex
             // A value of one character or fewer (such as "-") means no download is pending.
             if (Properties.Settings.Default.DllToDownload.Length <= 1)
                 return;
-            String temp_s = Properties.Settings.Default.DllToDownload;
+            String moduleName = Properties.Settings.Default.DllToDownload;
             // The pending request is cleared and saved before any check. So it is acted on at most
             // once, even when the download cannot run.
             Properties.Settings.Default.DllToDownload = "-";
@@ -446,7 +446,7 @@ namespace Norrivex
                     MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return;
             }
-            MaskDownload md = new MaskDownload(temp_s);
+            MaskDownload md = new MaskDownload(moduleName);
             md.ShowDialog();
         }
 
@@ -555,10 +555,10 @@ namespace Norrivex
             // SelectedIndex is -1 when no tab is selected, and then nothing is reselected.
             if (tabControl.SelectedIndex >= 0)
             {
-                TabPage tempTP = tabControl.SelectedTab;
+                TabPage selectedTab = tabControl.SelectedTab;
                 Cursor = Cursors.WaitCursor;
                 tabControl.SelectTab(tabPage1);
-                tabControl.SelectTab(tempTP);
+                tabControl.SelectTab(selectedTab);
                 Cursor = Cursors.Default;
             }
         }
@@ -624,9 +624,8 @@ namespace Norrivex
                 return true;
             }
 
-            query_dll = dt.Rows[0]["Versione"].ToString();
             // Compared part by part, major first, as versions are.
-            if (new Version(query_dll) > assembly.GetName().Version)
+            if (new Version(dt.Rows[0]["Versione"].ToString()) > assembly.GetName().Version)
                 return false;
             return true;
         }
