@@ -66,8 +66,8 @@ namespace Norrivex
 
         private void BuildTree()
         {
-            /// Al estar incluido en una DLL tenemos que usar reflexion para poder utilizar una referencia a la hoja de 
-            /// la lógica del treeview.
+            // Al estar incluido en una DLL tenemos que usar reflexion para poder utilizar una referencia a la hoja de 
+            // la lógica del treeview.
 
             MethodInfo getTreeLogics = Modules.class_dll.GetMethod("GetCatalogo");
             // This replaces the field that InitializeComponent assigned, so it must run after it.
@@ -84,42 +84,42 @@ namespace Norrivex
         /// <summary>
         /// Introducimos los nodos hijo al catalogo del árbol desde la base de datos, recorriendo recursivamente cada nodo padre.
         /// </summary>
-        /// <param name="pather">Nodo padre</param>
-        private void GetLevelNodes(TreeNode pather)
+        /// <param name="parent">Nodo padre</param>
+        private void GetLevelNodes(TreeNode parent)
         {
             // The parent's Tag must already hold a DataNodeCatalog with its path set, because
             // children's paths are built from it. Each non-leaf node costs one stored procedure
             // call.
-            DataNodeCatalog pathNode = (DataNodeCatalog)pather.Tag;
+            DataNodeCatalog pathNode = (DataNodeCatalog)parent.Tag;
             DataLayer data = new DataLayer();
-            DataTable tabled = data.ExStoreProcedure("GetNodeCatalog", "@language", Resources.actual_lang, "@path", pathNode.path);
-            foreach (DataRow fila in tabled.Rows)
+            DataTable table = data.ExStoreProcedure("GetNodeCatalog", "@language", Resources.actual_lang, "@path", pathNode.path);
+            foreach (DataRow fila in table.Rows)
             {
-                TreeNode ChildrenNode = new TreeNode();
-                ChildrenNode.Text = fila["text_node"].ToString();
+                TreeNode childNode = new TreeNode();
+                childNode.Text = fila["text_node"].ToString();
 
-                DataNodeCatalog leaf_node = new DataNodeCatalog();
-                leaf_node.original = fila["value_node"].ToString();
-                leaf_node.ID = Convert.ToInt32(fila["ID_prod"]);
-                leaf_node.path = string.Concat(pathNode.path, DataNodeCatalog.path_separator, leaf_node.original);
-                leaf_node.path_text = pathNode.path_text + DataNodeCatalog.path_text_separator + ChildrenNode.Text;
+                DataNodeCatalog childData = new DataNodeCatalog();
+                childData.original = fila["value_node"].ToString();
+                childData.ID = Convert.ToInt32(fila["ID_prod"]);
+                childData.path = string.Concat(pathNode.path, DataNodeCatalog.path_separator, childData.original);
+                childData.path_text = pathNode.path_text + DataNodeCatalog.path_text_separator + childNode.Text;
                 // A non-negative ID marks a product leaf. Negative IDs are categories and are
                 // expanded recursively below.
-                if (leaf_node.ID >= 0)
+                if (childData.ID >= 0)
                 {
-                    leaf_node.isLeaf = true;
-                    ChildrenNode.ForeColor = Color.Blue;
+                    childData.isLeaf = true;
+                    childNode.ForeColor = Color.Blue;
                     // Leaves show the full path text, so the search in FindTextInLeaves also
                     // matches category names.
-                    ChildrenNode.Text = leaf_node.path_text;
+                    childNode.Text = childData.path_text;
                 }
 
-                ChildrenNode.Tag = leaf_node;
-                pather.Nodes.Add(ChildrenNode);
+                childNode.Tag = childData;
+                parent.Nodes.Add(childNode);
 
-                if (!leaf_node.isLeaf)
+                if (!childData.isLeaf)
                 {
-                    GetLevelNodes(ChildrenNode);
+                    GetLevelNodes(childNode);
                 }
             }
         }
@@ -179,12 +179,12 @@ namespace Norrivex
             open_result.Enabled = false;
 
             // Only top-level category nodes are searched, so leaves at the root are never matched.
-            foreach (TreeNode id in treeProducts.Nodes)
+            foreach (TreeNode node in treeProducts.Nodes)
             {
-                DataNodeCatalog dataCatalog = (DataNodeCatalog)id.Tag;
+                DataNodeCatalog dataCatalog = (DataNodeCatalog)node.Tag;
                 if (!dataCatalog.isLeaf)
                 {
-                    FindTextInLeaves(id, text_find_prod.Text);
+                    FindTextInLeaves(node, text_find_prod.Text);
                 }
             }
 
@@ -211,24 +211,24 @@ namespace Norrivex
             }
         }
 
-        private void FindTextInLeaves(TreeNode pather, string text)
+        private void FindTextInLeaves(TreeNode parent, string text)
         {
-            foreach (TreeNode icc in pather.Nodes)
+            foreach (TreeNode node in parent.Nodes)
             {
-                DataNodeCatalog iccs = (DataNodeCatalog)icc.Tag;
-                if (!iccs.isLeaf)
+                DataNodeCatalog nodeData = (DataNodeCatalog)node.Tag;
+                if (!nodeData.isLeaf)
                 {
-                    FindTextInLeaves(icc, text);
+                    FindTextInLeaves(node, text);
                 }
                 else
                 {
-                    string iccText = icc.Text.ToLower();
+                    string nodeText = node.Text.ToLower();
                     string findText = text.ToLower();
-                    if (iccText.Contains(findText))
+                    if (nodeText.Contains(findText))
                     {
                         // The second argument of Add is the image index. It carries the product ID
                         // so that open_result_Click can read it back.
-                        list_products.Items.Add(icc.Text, iccs.ID);
+                        list_products.Items.Add(node.Text, nodeData.ID);
                     }
                 }
             }
@@ -304,7 +304,7 @@ namespace Norrivex
             this.panelSearch = new System.Windows.Forms.Panel();
             this.close_res = new System.Windows.Forms.Button();
             this.list_products = new System.Windows.Forms.ListView();
-            this.columnHeader1 = ((System.Windows.Forms.ColumnHeader)(new System.Windows.Forms.ColumnHeader()));
+            this.columnHeader1 = new System.Windows.Forms.ColumnHeader();
             this.open_result = new System.Windows.Forms.Button();
             this.bt_search = new System.Windows.Forms.Button();
             this.text_find_prod = new System.Windows.Forms.TextBox();
