@@ -125,7 +125,7 @@ namespace Norrivex
 			}
 			catch
 			{
-				this.pictureProduct.Image = (Image)Resources.not_immage;
+				this.pictureProduct.Image = Resources.not_immage;
 			}
 		}
 		private void help_button_Click(object sender, EventArgs e)
@@ -221,7 +221,7 @@ namespace Norrivex
 			this.pictureProduct = new PictureBox();
 			this.panel_prod_sheet.SuspendLayout();
 			((System.ComponentModel.ISupportInitialize)this.pictureProduct).BeginInit();
-			base.SuspendLayout();
+			this.SuspendLayout();
 			resources.ApplyResources(this.panel_prod_sheet, "panel_prod_sheet");
 			this.panel_prod_sheet.BackColor = Color.FromArgb(241, 135, 0);
 			this.panel_prod_sheet.Controls.Add(this.L_);
@@ -432,7 +432,7 @@ namespace Norrivex
 			this.help_button.FlatAppearance.BorderSize = 0;
 			this.help_button.FlatAppearance.MouseDownBackColor = Color.Transparent;
 			this.help_button.FlatAppearance.MouseOverBackColor = Color.Transparent;
-			this.help_button.Image = (Image)Resources.help_icon16;
+			this.help_button.Image = Resources.help_icon16;
 			this.help_button.Name = "help_button";
 			this.help_button.UseVisualStyleBackColor = true;
 			this.help_button.Click += new EventHandler(this.help_button_Click);
@@ -513,13 +513,13 @@ namespace Norrivex
 			this.pictureProduct.TabStop = false;
 			resources.ApplyResources(this, "$this");
 			this.AutoScaleMode = AutoScaleMode.Font;
-			base.Controls.Add(this.panel_prod_sheet);
+			this.Controls.Add(this.panel_prod_sheet);
 			this.FormBorderStyle = FormBorderStyle.FixedToolWindow;
-			base.Name = "ProductSheet";
+			this.Name = "ProductSheet";
 			this.panel_prod_sheet.ResumeLayout(false);
 			this.panel_prod_sheet.PerformLayout();
 			((System.ComponentModel.ISupportInitialize)this.pictureProduct).EndInit();
-			base.ResumeLayout(false);
+			this.ResumeLayout(false);
 		}
 	}
 }
