@@ -56,13 +56,12 @@ namespace Norrivex
         }
 
         /// <summary>
-        /// The Image_SEL parameter hides the field, hence this.; the normal picture shows at once,
-        /// even under the pointer.
+        /// The normal picture shows at once, even under the pointer.
         /// </summary>
-        public void SetImages(Image image, Image Image_SEL)
+        public void SetImages(Image image, Image imageSel)
         {
             Image_NORMAL = image;
-            this.Image_SEL = Image_SEL;
+            Image_SEL = imageSel;
             this.Image = image;
         }
     }
