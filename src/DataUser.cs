@@ -43,17 +43,17 @@ namespace Norrivex
             DataTable infoUtente = DAL.GetTableFromCmd("select * from Utente where ID = " + Properties.Settings.Default.ID_user);
             if (infoUtente.Rows.Count > 0)
             {
-                DataRow tmp = infoUtente.Rows[0];
-                email.Text = tmp["EMAIL"].ToString();
-                text_phone.Text = tmp["TELEFONO"].ToString();
-                bool isItaly = Convert.ToBoolean(tmp["PAESE"]);
+                DataRow row = infoUtente.Rows[0];
+                email.Text = row["EMAIL"].ToString();
+                text_phone.Text = row["TELEFONO"].ToString();
+                bool isItaly = Convert.ToBoolean(row["PAESE"]);
                 if (isItaly)
                     textCountry.Text = Resources.italy;
                 else
                     textCountry.Text = Resources.otherCountries;
-                textRegion.Text = tmp["REGIONE"].ToString();
-                textProvince.Text = tmp["PROVINCIA"].ToString();
-                textBusiness.Text = tmp["ATTIVITA"].ToString();
+                textRegion.Text = row["REGIONE"].ToString();
+                textProvince.Text = row["PROVINCIA"].ToString();
+                textBusiness.Text = row["ATTIVITA"].ToString();
             }
         }
 

@@ -22,7 +22,7 @@ namespace Norrivex
         private const int height_show = 183;
         private const int height_hide = 118;
 
-        private bool message;
+        private bool messageShown;
 
         private string password;
 
@@ -55,7 +55,7 @@ namespace Norrivex
             pictureMsg.Image = Resources.error_icon;
             lblMessage.Text = text;
             Size = new Size(width, height_show);
-            message = true;
+            messageShown = true;
         }
 
         private void ShowWarningMessage(string text)
@@ -63,19 +63,19 @@ namespace Norrivex
             pictureMsg.Image = Resources.warning48;
             lblMessage.Text = text;
             Size = new Size(width, height_show);
-            message = true;
+            messageShown = true;
         }
 
         private void HideMessage()
         {
             Size = new Size(width, height_hide);
-            message = false;
+            messageShown = false;
         }
 
         private void txtPassword_TextChanged(object sender, EventArgs e)
         {
             // Any edit hides a shown message and shrinks the form back to its short height.
-            if(message)
+            if(messageShown)
             {
                 HideMessage();
             }
