@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Norrivex.Tests
 {
-    /// <summary>Jobs 14 and 15: the product catalogue, its search and product sheet, the password dialog.</summary>
+    /// <summary>The product catalogue, its search and product sheet, the password dialog.</summary>
     public class CatalogueTests
     {
         public CatalogueTests()

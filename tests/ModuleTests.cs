@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Norrivex.Tests
 {
-    /// <summary>Jobs 11 to 13: the module tabs, the download of a module and its update.</summary>
+    /// <summary>The module tabs, the download of a module and its update.</summary>
     public class ModuleTests
     {
         public ModuleTests()

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Norrivex.Tests
 {
-    /// <summary>Jobs 2 to 10: registration, licence, login, user data, change of user, database and language.</summary>
+    /// <summary>Registration, licence, login, user data, change of user, database and language.</summary>
     public class UserJobsTests
     {
         public UserJobsTests()
