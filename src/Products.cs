@@ -9,8 +9,6 @@ namespace Norrivex
 {
     public class Products : Form
     {
-        #region Form Designer generated code
-
         private System.ComponentModel.IContainer components;
 
         private Panel panel_products;
@@ -436,7 +434,6 @@ namespace Norrivex
             Size = new Size(Size.Width, Size.Height - panelView.Size.Height);
             text_find_prod.KeyDown += new KeyEventHandler(this.text_find_prod_KeyDown);
         }
-        #endregion
         #endregion
     }
 }
